@@ -6,7 +6,7 @@ namespace JTXPostInstallation.Properties {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     internal class Resources {
@@ -47,78 +47,533 @@ namespace JTXPostInstallation.Properties {
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Setup additional JTX configurations.
+        /// </summary>
         internal static string ConfigDescCustomConfig {
             get {
                 return ResourceManager.GetString("ConfigDescCustomConfig", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Install the minimum configuration for a JTX database.
+        /// </summary>
         internal static string ConfigDescMinConfig {
             get {
                 return ResourceManager.GetString("ConfigDescMinConfig", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Install any necessary upgrades that haven&apos;t been done already..
+        /// </summary>
         internal static string ConfigDescMinUpgrade {
             get {
                 return ResourceManager.GetString("ConfigDescMinUpgrade", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to I am not an internal JTX user. For example, I may be a tester or developer..
+        /// </summary>
         internal static string ConfigDescNoConfig {
             get {
                 return ResourceManager.GetString("ConfigDescNoConfig", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Any changes previously made to the default configuration will be lost.
+        /// </summary>
         internal static string ConfigDescNoUpgrade {
             get {
                 return ResourceManager.GetString("ConfigDescNoUpgrade", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Setup a JTX database with a basic yet thorough configuration..
+        /// </summary>
         internal static string ConfigDescQuickConfig {
             get {
                 return ResourceManager.GetString("ConfigDescQuickConfig", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Select the post install options you would like to run..
+        /// </summary>
         internal static string configtitle {
             get {
                 return ResourceManager.GetString("configtitle", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Successfully authenticated into the selected database.
+        /// </summary>
+        internal static string ConnectionSucceeded {
+            get {
+                return ResourceManager.GetString("ConnectionSucceeded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Database Connection.
+        /// </summary>
+        internal static string DatabaseConnection {
+            get {
+                return ResourceManager.GetString("DatabaseConnection", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Default.
+        /// </summary>
+        internal static string DefaultConnectionAlias {
+            get {
+                return ResourceManager.GetString("DefaultConnectionAlias", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Default Repository Name.
+        /// </summary>
+        internal static string DefaultRepositoryName {
+            get {
+                return ResourceManager.GetString("DefaultRepositoryName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to add the alias to the connections file!  Does it already exist?.
+        /// </summary>
+        internal static string ErrorInvalidAlias {
+            get {
+                return ResourceManager.GetString("ErrorInvalidAlias", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to JTXDBUpgrade.
+        /// </summary>
+        internal static string ExeJTXDatabaseUpgrade {
+            get {
+                return ResourceManager.GetString("ExeJTXDatabaseUpgrade", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to JTXRepositoryManager.
+        /// </summary>
+        internal static string ExeJTXRepositoryManager {
+            get {
+                return ResourceManager.GetString("ExeJTXRepositoryManager", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to JTXMinConfiguration.
+        /// </summary>
         internal static string FileJTXMinConfiguration {
             get {
                 return ResourceManager.GetString("FileJTXMinConfiguration", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to JTXQuickStartConfiguration.
+        /// </summary>
         internal static string FileJTXQuickStartConfiguration {
             get {
                 return ResourceManager.GetString("FileJTXQuickStartConfiguration", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Conflicts were found in the configuration being imported and requires user intervention to resolve..
+        /// </summary>
+        internal static string ImportConfigConflicts {
+            get {
+                return ResourceManager.GetString("ImportConfigConflicts", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Configuration Conflicts.
+        /// </summary>
+        internal static string ImportConfigConflictsCaption {
+            get {
+                return ResourceManager.GetString("ImportConfigConflictsCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import Options.
+        /// </summary>
         internal static string ImportOptionsTitle {
             get {
                 return ResourceManager.GetString("ImportOptionsTitle", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized Icon similar to System.Drawing.Icon.
+        /// </summary>
+        internal static System.Drawing.Icon JTX_Post_Install {
+            get {
+                object obj = ResourceManager.GetObject("JTX_Post_Install", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &amp;Close.
+        /// </summary>
+        internal static string LabelClose {
+            get {
+                return ResourceManager.GetString("LabelClose", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &amp;Finish.
+        /// </summary>
+        internal static string LabelFinish {
+            get {
+                return ResourceManager.GetString("LabelFinish", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &amp;Next &gt;.
+        /// </summary>
+        internal static string LabelNext {
+            get {
+                return ResourceManager.GetString("LabelNext", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import Options.
+        /// </summary>
         internal static string MergeOptionsTitle {
             get {
                 return ResourceManager.GetString("MergeOptionsTitle", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Failed testing connection with.
+        /// </summary>
+        internal static string MsgConnectionError {
+            get {
+                return ResourceManager.GetString("MsgConnectionError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed testing connection with.
+        ///							Test MapLayer {0} {1}..
+        /// </summary>
+        internal static string MsgConnectionFailed {
+            get {
+                return ResourceManager.GetString("MsgConnectionFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to bind to ArcMap 9.2.
+        /// </summary>
+        internal static string MsgDesktopBindError {
+            get {
+                return ResourceManager.GetString("MsgDesktopBindError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string MsgErrorCaption {
+            get {
+                return ResourceManager.GetString("MsgErrorCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to failed.
+        /// </summary>
+        internal static string MsgFailed {
+            get {
+                return ResourceManager.GetString("MsgFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Checkout on JTX failed. Is ArcMap shutdown?.
+        /// </summary>
+        internal static string MsgJTXLicenseFailure {
+            get {
+                return ResourceManager.GetString("MsgJTXLicenseFailure", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to checkout a JTX license..
+        /// </summary>
+        internal static string MsgJTXLicenseUnavailable {
+            get {
+                return ResourceManager.GetString("MsgJTXLicenseUnavailable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Licensing initialization failed. The passed licenses were already initialized..
+        /// </summary>
+        internal static string MsgLicenseAlreadyInitialize {
+            get {
+                return ResourceManager.GetString("MsgLicenseAlreadyInitialize", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Checkout failed. Is ArcMap shutdown?.
+        /// </summary>
+        internal static string MsgLicenseFailure {
+            get {
+                return ResourceManager.GetString("MsgLicenseFailure", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to License for installation already in use by this user or another user..
+        /// </summary>
+        internal static string MsgLicenseInUse {
+            get {
+                return ResourceManager.GetString("MsgLicenseInUse", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to retrieve a File Geodatabase Workspace..
+        /// </summary>
+        internal static string MsgNotGeodatabase {
+            get {
+                return ResourceManager.GetString("MsgNotGeodatabase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not licensed..
+        /// </summary>
+        internal static string MsgNotLicensed {
+            get {
+                return ResourceManager.GetString("MsgNotLicensed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to succeeded.
+        /// </summary>
+        internal static string MsgSucceeded {
+            get {
+                return ResourceManager.GetString("MsgSucceeded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to connect..
+        /// </summary>
+        internal static string MsgUnableToConnect {
+            get {
+                return ResourceManager.GetString("MsgUnableToConnect", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to initialize AO..
+        /// </summary>
+        internal static string MsgUnableToInitializeAO {
+            get {
+                return ResourceManager.GetString("MsgUnableToInitializeAO", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to create the spatial reference object.
+        /// </summary>
+        internal static string MsgUndefinedSpatialReference {
+            get {
+                return ResourceManager.GetString("MsgUndefinedSpatialReference", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to code\Help\JTX.chm.
+        /// </summary>
+        internal static string PathToHelpCHM {
+            get {
+                return ResourceManager.GetString("PathToHelpCHM", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to John.
+        /// </summary>
+        internal static string PostInstallDomainUserFirstName {
+            get {
+                return ResourceManager.GetString("PostInstallDomainUserFirstName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to John Doe.
+        /// </summary>
+        internal static string PostInstallDomainUserFullName {
+            get {
+                return ResourceManager.GetString("PostInstallDomainUserFullName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Doe.
+        /// </summary>
+        internal static string PostInstallDomainUserLastName {
+            get {
+                return ResourceManager.GetString("PostInstallDomainUserLastName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to code\Help\JTX_PostInstall_GetStarted.htm#pagetop.
+        /// </summary>
+        internal static string PostInstallTopic {
+            get {
+                return ResourceManager.GetString("PostInstallTopic", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Administrator.
+        /// </summary>
+        internal static string PostInstallUserFirstName {
+            get {
+                return ResourceManager.GetString("PostInstallUserFirstName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Administrator.
+        /// </summary>
+        internal static string PostInstallUserFullName {
+            get {
+                return ResourceManager.GetString("PostInstallUserFullName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Administrator.
+        /// </summary>
+        internal static string PostInstallUserLastName {
+            get {
+                return ResourceManager.GetString("PostInstallUserLastName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connections File Path.
+        /// </summary>
+        internal static string RegConnPath {
+            get {
+                return ResourceManager.GetString("RegConnPath", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Database Configuration XML Path.
+        /// </summary>
+        internal static string RegDBConfigFolder {
+            get {
+                return ResourceManager.GetString("RegDBConfigFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to InstallLocation.
+        /// </summary>
+        internal static string RegInstallLocation {
+            get {
+                return ResourceManager.GetString("RegInstallLocation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SOFTWARE\ESRI\JTX.
+        /// </summary>
+        internal static string RegJTXKey {
+            get {
+                return ResourceManager.GetString("RegJTXKey", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Test Connection.
+        /// </summary>
+        internal static string TestConnection {
+            get {
+                return ResourceManager.GetString("TestConnection", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to connect. Check your network connection..
+        /// </summary>
+        internal static string UnableToConnect {
+            get {
+                return ResourceManager.GetString("UnableToConnect", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Private.
+        /// </summary>
+        internal static string VersionAccessPrivate {
+            get {
+                return ResourceManager.GetString("VersionAccessPrivate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Protected.
+        /// </summary>
+        internal static string VersionAccessProtected {
+            get {
+                return ResourceManager.GetString("VersionAccessProtected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Public.
+        /// </summary>
+        internal static string VersionAccessPublic {
+            get {
+                return ResourceManager.GetString("VersionAccessPublic", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to .xml.
+        /// </summary>
         internal static string xml {
             get {
                 return ResourceManager.GetString("xml", resourceCulture);
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to XML files (*.xml)|*.xml.
+        /// </summary>
         internal static string xmlfilter {
             get {
                 return ResourceManager.GetString("xmlfilter", resourceCulture);

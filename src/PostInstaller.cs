@@ -324,10 +324,10 @@ namespace JTXPostInstallation
                 for (int i = 0; i <= 999; i++)
                 {
                     incrementor = i == 0 ? "" : i.ToString();
-                    // This clause puts the resource text in without upper-casing it and without
-                    // escaping quotes. It only matches if the stored text is in upper case.
+                    // The resource text is upper-cased like the column, so the comparison ignores
+                    // case. Its quotes are not escaped.
                     ipFilter.WhereClause = @"UPPER(FULL_NAME) = " + JTXUtilities.GetLiteralMarker(ipDS.Workspace) +
-                        Properties.Resources.PostInstallUserFullName + incrementor + "'";
+                        (Properties.Resources.PostInstallUserFullName + incrementor).ToUpper() + "'";
                     int count = ipTable.RowCount(ipFilter);
                     if (count == 0)
                     {

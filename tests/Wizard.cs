@@ -148,6 +148,35 @@ namespace JTXPostInstallation.Tests
             return Answering(() => Button(form, "button_next").PerformClick(), handlers);
         }
 
+        /// <summary>The folder where connection files go, as the host's installer recorded it.</summary>
+        internal static string ConnectionsFolder
+        {
+            get
+            {
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(Properties.Resources.RegJTXKey))
+                    return Environment.ExpandEnvironmentVariables((string)key.GetValue(Properties.Resources.RegConnPath));
+            }
+        }
+
+        /// <summary>Goes from the connection page to the last page of a new repository, choosing the spatial
+        /// reference on the way; the choices are left as they start unless the callback changes them.</summary>
+        internal static MainForm ToLastNewPage(string db, string spatialReference = "WGS 1984")
+        {
+            MainForm form = Open(Props(db));
+            Next(form);
+            Next(form);
+            Answering(() => Get<Button>(Page(form), "button_browseSR").PerformClick(), Choose(spatialReference));
+            Next(form);
+            Next(form);
+            return form;
+        }
+
+        internal static Control Completion(MainForm form)
+        {
+            Panel panel = Get<Panel>(form, "panel_container");
+            return panel.Controls.Count == 1 ? panel.Controls[0] : null;
+        }
+
         internal static string LogFile
         {
             get { return Path.Combine(Environment.GetEnvironmentVariable("TEMP"), "WMXDatabaseUpgradeLog.txt"); }

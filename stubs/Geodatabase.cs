@@ -13,7 +13,7 @@ using NpgsqlTypes;
 namespace ESRI.ArcGIS.Geodatabase
 {
     public enum esriDatasetType { esriDTFeatureClass, esriDTTable }
-    public enum esriFieldType { esriFieldTypeSmallInteger, esriFieldTypeInteger, esriFieldTypeDouble, esriFieldTypeString, esriFieldTypeDate, esriFieldTypeOID, esriFieldTypeGeometry }
+    public enum esriFieldType { esriFieldTypeInteger, esriFieldTypeDate, esriFieldTypeOID, esriFieldTypeGeometry }
     public enum esriFeatureType { esriFTSimple }
     public enum esriConnectionDBMS { esriDBMS_Unknown, esriDBMS_PostgreSQL }
 
@@ -71,7 +71,6 @@ namespace ESRI.ArcGIS.Geodatabase
     {
         string Name { get; }
         esriFieldType Type { get; }
-        int Length { get; }
         IGeometryDef GeometryDef { get; }
     }
 
@@ -94,12 +93,11 @@ namespace ESRI.ArcGIS.Geodatabase
     {
         public string Name { get; private set; }
         public esriFieldType Type { get; private set; }
-        public int Length { get; private set; }
         public IGeometryDef GeometryDef { get; private set; }
         public string Name_2 { set { Name = value; } }
         public string AliasName_2 { set { } }
         public esriFieldType Type_2 { set { Type = value; } }
-        public int Length_2 { set { Length = value; } }
+        public int Length_2 { set { } }
         public int Precision_2 { set { } }
         public int Scale_2 { set { } }
         public bool IsNullable_2 { set { } }
@@ -162,7 +160,6 @@ namespace ESRI.ArcGIS.Geodatabase
 
     public interface ITable
     {
-        int FindField(string name);
         ICursor Search(IQueryFilter filter, bool recycling);
         ICursor Update(IQueryFilter filter, bool recycling);
         int RowCount(IQueryFilter filter);
@@ -225,12 +222,9 @@ namespace ESRI.ArcGIS.Geodatabase
             switch (field.Type)
             {
                 case esriFieldType.esriFieldTypeOID: return "serial PRIMARY KEY";
-                case esriFieldType.esriFieldTypeSmallInteger: return "smallint";
-                case esriFieldType.esriFieldTypeInteger: return "integer";
-                case esriFieldType.esriFieldTypeDouble: return "double precision";
                 case esriFieldType.esriFieldTypeDate: return "timestamp";
                 case esriFieldType.esriFieldTypeGeometry: return "bytea";
-                default: return "varchar(" + (field.Length > 0 ? field.Length : 255) + ")";
+                default: return "integer";
             }
         }
 

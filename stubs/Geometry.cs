@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace ESRI.ArcGIS.Geometry
 {
-    public enum esriGeometryType { esriGeometryPoint = 1, esriGeometryPolyline = 3, esriGeometryPolygon = 4 }
+    public enum esriGeometryType { esriGeometryPolygon = 4 }
 
     public interface ISpatialReference
     {

@@ -23,7 +23,7 @@ namespace ESRI.ArcGIS.esriSystem
     public enum esriLicenseStatus
     {
         esriLicenseAvailable, esriLicenseNotLicensed, esriLicenseUnavailable, esriLicenseFailure,
-        esriLicenseAlreadyInitialized, esriLicenseNotInitialized, esriLicenseCheckedOut, esriLicenseCheckedIn
+        esriLicenseAlreadyInitialized, esriLicenseNotInitialized, esriLicenseCheckedOut
     }
 
     public enum esriLicenseProductCode { esriLicenseProductCodeStandard, esriLicenseProductCodeAdvanced }

@@ -143,6 +143,9 @@ namespace JTXPostInstallation.Tests
             Wizard.Get<TextBox>(page, "textBox_customConfig").Text = "/some/config.xml";
             Assert.True(page.IsValid);
             Assert.Equal("/some/config.xml", page.ConfigFile);
+            Wizard.Get<RadioButton>(page, "radioButton_minConfig").Checked = true;
+            Assert.Equal(Resources.ConfigDescMinConfig, desc.Text);
+            Assert.False(Wizard.Get<Button>(page, "button_browseConfig").Enabled);
         }
 
         [Fact]

@@ -280,7 +280,7 @@ namespace ESRI.ArcGIS.Geodatabase
         {
             m_ws = ws;
             m_name = name;
-            if (!(bool)ws.Scalar("SELECT to_regclass(@p0) IS NOT NULL", name))
+            if (!ws.get_NameExists(esriDatasetType.esriDTTable, name))
                 throw new COMException("Table not found: " + name);
             Fields = new FieldsClass();
             using (NpgsqlCommand cmd = ws.Command("SELECT attname FROM pg_attribute WHERE attrelid = to_regclass(@p0) AND attnum > 0 AND NOT attisdropped ORDER BY attnum", name))
@@ -345,24 +345,25 @@ namespace ESRI.ArcGIS.Geodatabase
         internal void Store(Row row)
         {
             List<string> names = new List<string>();
+            List<string> places = new List<string>();
             List<object> values = new List<object>();
             for (int i = 0; i < row.Changed.Length; i++)
                 if (row.Changed[i])
                 {
                     names.Add(row.Fields.get_Field(i).Name);
+                    places.Add("@p" + values.Count);
                     values.Add(row.Values[i]);
                 }
             int oidPos = row.Fields.FindField("objectid");
             object oid = row.Values[oidPos];
             if (oid == null)
             {
-                List<string> places = names.ConvertAll(n => "@p" + names.IndexOf(n));
                 row.Values[oidPos] = m_ws.Scalar("INSERT INTO " + m_name + " (" + string.Join(", ", names) + ") VALUES (" +
                     string.Join(", ", places) + ") RETURNING objectid", values.ToArray());
             }
             else if (names.Count > 0)
             {
-                List<string> sets = names.ConvertAll(n => n + " = @p" + names.IndexOf(n));
+                List<string> sets = names.ConvertAll(n => n + " = " + places[names.IndexOf(n)]);
                 values.Add(oid);
                 m_ws.Execute("UPDATE " + m_name + " SET " + string.Join(", ", sets) + " WHERE objectid = @p" + names.Count, values.ToArray());
             }
@@ -373,19 +374,18 @@ namespace ESRI.ArcGIS.Geodatabase
     internal class Row : IRow
     {
         private readonly Table m_table;
-        internal readonly FieldsClass FieldSet;
         internal readonly object[] Values;
         internal readonly bool[] Changed;
 
         internal Row(Table table, FieldsClass fields, object[] values)
         {
             m_table = table;
-            FieldSet = fields;
+            Fields = fields;
             Values = values;
             Changed = new bool[values.Length];
         }
 
-        public IFields Fields { get { return FieldSet; } }
+        public IFields Fields { get; private set; }
         public object get_Value(int index) { return Values[index] is DBNull ? null : Values[index]; }
         public void set_Value(int index, object value) { Values[index] = value; Changed[index] = true; }
         public void Store() { m_table.Store(this); }

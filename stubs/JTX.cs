@@ -101,9 +101,14 @@ namespace ESRI.ArcGIS.JTX
     /// <summary>Connections are "&lt;name&gt;.jtc" files in the folder that the registry's "Connections File Path" names.</summary>
     public class JTXDatabaseConnectionManagerClass : IJTXDatabaseConnectionManager
     {
+        private static string ConnectionsFolder
+        {
+            get { return JTXUtilities.RegistryValue("Connections File Path"); }
+        }
+
         internal static string ConnectionFile(string name)
         {
-            return Path.Combine(JTXUtilities.RegistryValue("Connections File Path"), name + ".jtc");
+            return Path.Combine(ConnectionsFolder, name + ".jtc");
         }
 
         public void AddConnection(string name, IPropertySet props)
@@ -113,7 +118,7 @@ namespace ESRI.ArcGIS.JTX
 
         public void SetActiveDatabase(string name)
         {
-            File.WriteAllText(Path.Combine(JTXUtilities.RegistryValue("Connections File Path"), "ActiveDatabase"), name);
+            File.WriteAllText(Path.Combine(ConnectionsFolder, "ActiveDatabase"), name);
         }
     }
 

@@ -105,10 +105,11 @@ namespace ESRI.ArcGIS.esriSystem
         {
             object names, values;
             props.GetAllProperties(out names, out values);
+            string[] nameArr = (string[])names;
             List<string> lines = new List<string>();
-            for (int i = 0; i < ((string[])names).Length; i++)
-                if (!string.Equals(((string[])names)[i], skip, StringComparison.OrdinalIgnoreCase))
-                    lines.Add(((string[])names)[i] + "=" + ((object[])values)[i]);
+            for (int i = 0; i < nameArr.Length; i++)
+                if (!string.Equals(nameArr[i], skip, StringComparison.OrdinalIgnoreCase))
+                    lines.Add(nameArr[i] + "=" + ((object[])values)[i]);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllLines(path, lines.ToArray());
         }

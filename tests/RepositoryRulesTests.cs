@@ -52,13 +52,7 @@ namespace JTXPostInstallation.Tests
         public void AnUnknownKeywordGivesTheFailedPageWithItsReasonLogged()
         {
             string db = Wizard.NewDatabase();
-            MainForm form = Wizard.Open(Wizard.Props(db));
-            Wizard.Next(form);
-            Wizard.Get<System.Windows.Forms.TextBox>(Wizard.Page(form), "textBox_keyword").Text = "no_such_space";
-            Wizard.Next(form);
-            Wizard.Answering(() => Wizard.Get<System.Windows.Forms.Button>(Wizard.Page(form), "button_browseSR").PerformClick(), Wizard.Choose("WGS 1984"));
-            Wizard.Next(form);
-            Wizard.Next(form);
+            MainForm form = Wizard.ToLastNewPage(db, keyword: "no_such_space");
             Assert.Empty(Wizard.Next(form));
             Assert.Equal(Resources.MsgFailed, Wizard.Get<System.Windows.Forms.Label>(Wizard.Completion(form), "label_status").Text);
             string log = File.ReadAllText(Wizard.LogFile);

@@ -158,12 +158,14 @@ namespace JTXPostInstallation.Tests
             }
         }
 
-        /// <summary>Goes from the connection page to the last page of a new repository, choosing the spatial
-        /// reference on the way; the choices are left as they start unless the callback changes them.</summary>
-        internal static MainForm ToLastNewPage(string db, string spatialReference = "WGS 1984")
+        /// <summary>Goes from the connection page to the last page of a new repository, entering the keyword
+        /// (if given) and choosing the spatial reference on the way; the other choices are left as they start.</summary>
+        internal static MainForm ToLastNewPage(string db, string spatialReference = "WGS 1984", string keyword = null)
         {
             MainForm form = Open(Props(db));
             Next(form);
+            if (keyword != null)
+                Get<TextBox>(Page(form), "textBox_keyword").Text = keyword;
             Next(form);
             Answering(() => Get<Button>(Page(form), "button_browseSR").PerformClick(), Choose(spatialReference));
             Next(form);

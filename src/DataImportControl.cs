@@ -86,8 +86,8 @@ namespace JTXPostInstallation
             set
             {
                 m_bUpgrade = value;
-                // Both branches hide the custom and quick-start choices, leaving only none and
-                // minimal.
+                // An upgrade hides the custom and quick-start choices, leaving only none and
+                // minimal; a new repository shows all four.
                 if (m_bUpgrade)
                 {
                     this.groupBox1.Text = Properties.Resources.MergeOptionsTitle;
@@ -102,9 +102,9 @@ namespace JTXPostInstallation
                     this.groupBox1.Text = Properties.Resources.ImportOptionsTitle;
                     txtImportDesc.Text = Properties.Resources.ConfigDescMinConfig;
 
-                    radioButton_custom.Visible = false;
-                    radioButton_quickConfig.Visible = false;
-                    pnlCustom.Visible = false;
+                    radioButton_custom.Visible = true;
+                    radioButton_quickConfig.Visible = true;
+                    pnlCustom.Visible = true;
                 }
             }
         }

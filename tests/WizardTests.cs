@@ -122,6 +122,9 @@ namespace JTXPostInstallation.Tests
         public void ImportOptionsGiveTheirFileAndDescription()
         {
             DataImportControl page = new DataImportControl();
+            page.Upgrade = false;
+            Assert.True(Wizard.Get<RadioButton>(page, "radioButton_quickConfig").Visible);
+            Assert.True(Wizard.Get<RadioButton>(page, "radioButton_custom").Visible);
             TextBox desc = Wizard.Get<TextBox>(page, "txtImportDesc");
             Assert.Equal(Utilities.GetSchemaFileLocation(Resources.FileJTXMinConfiguration), page.ConfigFile);
             Assert.True(File.Exists(page.ConfigFile));

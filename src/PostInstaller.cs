@@ -122,8 +122,14 @@ namespace JTXPostInstallation
                     // encodings are still read correctly.
                     TextReader File = new StreamReader(strConfigFile, Encoding.UTF8, true, 1);
                     StringBuilder SB = new StringBuilder(size);
-                    JTXUtilities.GetXMLSafeString(SB, File);
-                    File.Close();
+                    try
+                    {
+                        JTXUtilities.GetXMLSafeString(SB, File);
+                    }
+                    finally
+                    {
+                        File.Close();
+                    }
                     File = null;
                     string strXML = SB.ToString();
                     SB = null;
@@ -221,6 +227,7 @@ namespace JTXPostInstallation
                 RegistryKey HKLM = Registry.LocalMachine;
                 RegistryKey JTXKey = HKLM.OpenSubKey(JTXPostInstallation.Properties.Resources.RegJTXKey);
                 string strConnPath = (string)JTXKey.GetValue(Properties.Resources.RegConnPath);
+                JTXKey.Close();
                 // The registry value may contain environment variables such as %APPDATA%, so it is
                 // expanded before being combined with the temporary connection name.
                 strConnPath = Environment.ExpandEnvironmentVariables(strConnPath);
@@ -312,7 +319,8 @@ namespace JTXPostInstallation
             {
                 // The cursor is released whether or not the search succeeded. If the search
                 // failed, ipRow stays null and a new row is created below.
-                Marshal.ReleaseComObject(ipCursor);
+                if (ipCursor != null)
+                    Marshal.ReleaseComObject(ipCursor);
             }
             if (ipRow == null)
             {
@@ -541,6 +549,7 @@ namespace JTXPostInstallation
         /// <param name="ipGUIDs">A Dictionary containing the list of specific GUIDs from previous releases</param>
         private static void UpdateGUIDs(ITable ipTab, string strField, Dictionary<string, string> ipGUIDs, bool isUnique)
         {
+            ICursor ipCursor = null;
             try
             {
                 Utilities.LogMessage("Updating GUIDs in field " + strField + " for " + ((IDataset)ipTab).Name);
@@ -565,7 +574,7 @@ namespace JTXPostInstallation
                 // Only the GUID field is fetched, which is all the update needs.
                 ipFilter.SubFields = strField;
 
-                ICursor ipCursor = ipTab.Update(ipFilter, false);
+                ipCursor = ipTab.Update(ipFilter, false);
                 int lFieldPos = ipCursor.FindField(strField);
                 IQueryFilter ipCheckDistinctFilter = new QueryFilterClass();
                 while ((ipRow = ipCursor.NextRow()) != null)
@@ -596,6 +605,12 @@ namespace JTXPostInstallation
             catch (Exception ex)
             {
                 Utilities.LogMessage("Could not update GUIDs due: " + ex.Message);
+            }
+            finally
+            {
+                // The update cursor is released whether the table's update finished or threw.
+                if (ipCursor != null)
+                    Marshal.ReleaseComObject(ipCursor);
             }
         }
 

@@ -68,6 +68,7 @@ namespace JTXPostInstallation
             // throws.
             RegistryKey JTXKey = LocalMachine.OpenSubKey(Resources.RegJTXKey);
             string strInstallDir = (String)JTXKey.GetValue(Resources.RegInstallLocation);
+            JTXKey.Close();
             strInstallDir = System.IO.Path.Combine(strInstallDir, Resources.RegDBConfigFolder);
             return System.IO.Path.Combine(strInstallDir, strConfigFileName);
         }

@@ -286,7 +286,9 @@ namespace JTXPostInstallation
           // Remove from the end so the indexes still to be removed do not shift.
           for (int i = (numPanels-1); i > 0; i--)
           {
+            Control removedPanel = panel_container.Controls[i];
             panel_container.Controls.RemoveAt(i);
+            removedPanel.Dispose();
           }
           // remove the other types
           UserControl conPropsPanel = (UserControl)m_controlLookup[PanelType.ConnectionProperties];
@@ -513,11 +515,12 @@ namespace JTXPostInstallation
     }
 
     /// <summary>
-    /// Runs on every close, Cancel included, so the JTX extension is checked in and ArcObjects shut
-    /// down.
+    /// Runs on every close, Cancel included, so the validation timer is released, the JTX extension
+    /// is checked in and ArcObjects shut down.
     /// </summary>
     private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
     {
+      m_validationTimer.Dispose();
       // make sure we no longer hold the license
       IAoInitialize ipAOInit = new AoInitializeClass();
       ipAOInit.CheckInExtension(esriLicenseExtensionCode.esriLicenseExtensionCodeJTX);

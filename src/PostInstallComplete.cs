@@ -16,8 +16,9 @@ namespace JTXPostInstallation
 
     private void button_viewLog_Click(object sender, EventArgs e)
     {
-      // Opens the log with the program associated with its file type.
-      System.Diagnostics.Process.Start((string)this.button_viewLog.Tag);
+      // Opens the log with the program associated with its file type; the started process's
+      // handle is released at once.
+      using (System.Diagnostics.Process.Start((string)this.button_viewLog.Tag)) { }
     }
   }
 }

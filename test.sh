@@ -7,7 +7,12 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-devel xvfb postgresql >/dev/null
 fi
-pg_lsclusters -h | while read -r version cluster rest; do pg_ctlcluster "$version" "$cluster" start || true; done
+pg_lsclusters -h | while read -r version cluster port rest; do
+  # A server that answers is left as it is; a socket lock left by one that stopped unclean stops the start.
+  pg_isready -q -p "$port" && continue
+  rm -f "/var/run/postgresql/.s.PGSQL.$port.lock"
+  pg_ctlcluster "$version" "$cluster" start
+done
 (cd / && su postgres -c "psql -q") <<'SQL'
 DO $$BEGIN CREATE ROLE jtx LOGIN CREATEDB PASSWORD 'jtx'; EXCEPTION WHEN duplicate_object THEN NULL; END$$;
 SQL

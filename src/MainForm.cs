@@ -64,7 +64,7 @@ namespace JTXPostInstallation
       this.ResumeLayout(true);
 
       m_controlLookup.Add(PanelType.ConnectionProperties, connPropsPanel);
-      m_currentControl = (Control)connPropsPanel;
+      m_currentControl = connPropsPanel;
 
       // Start our next button control ticker
       m_validationTimer.Interval = 1000;
@@ -103,7 +103,7 @@ namespace JTXPostInstallation
 
       // show the control before
       this.panel_container.Controls[m_controlIndex].Visible = true;
-      m_currentControl = (Control)panel_container.Controls[m_controlIndex];
+      m_currentControl = panel_container.Controls[m_controlIndex];
     }
 
     private void button_next_Click(object sender, EventArgs e)
@@ -230,7 +230,7 @@ namespace JTXPostInstallation
           }
 
           this.panel_container.Controls[m_controlIndex].Visible = true;
-          m_currentControl = (Control)panel_container.Controls[m_controlIndex];
+          m_currentControl = panel_container.Controls[m_controlIndex];
           // Each page is attached to the workspace every time it is shown.
           if (m_currentControl is IJTXPostInstallPanel)
             ((IJTXPostInstallPanel)m_currentControl).Attach(m_ipCurrentWorkspace);
@@ -291,7 +291,7 @@ namespace JTXPostInstallation
             removedPanel.Dispose();
           }
           // remove the other types
-          UserControl conPropsPanel = (UserControl)m_controlLookup[PanelType.ConnectionProperties];
+          UserControl conPropsPanel = m_controlLookup[PanelType.ConnectionProperties];
           // The lookup keeps only the connection panel, so the Add calls below never meet a
           // duplicate key.
           m_controlLookup.Clear();

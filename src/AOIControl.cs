@@ -36,7 +36,7 @@ namespace JTXPostInstallation
       }
     }
 
-    #region JTXPostInstall Members
+    #region IJTXPostInstallPanel Members
 
     public ISpatialReference AOISpatialReference
     {

@@ -41,7 +41,7 @@ namespace JTXPostInstallation
       get { return checkBox_setAsDefault.Checked; }
     }
 
-    #region JTXPostInstall Members
+    #region IJTXPostInstallPanel Members
 
     public void Attach(IWorkspace ipWorkspace)
     {

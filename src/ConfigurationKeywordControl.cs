@@ -20,7 +20,7 @@ namespace JTXPostInstallation
       get { return textBox_keyword.Text; }
     }
 
-    #region JTXPostInstall Members
+    #region IJTXPostInstallPanel Members
 
     public void Attach(IWorkspace ipWorkspace)
     {
